@@ -6,8 +6,6 @@ using NormeLor.Frame.Core.Services;
 using System.Threading.Tasks;
 using NormeLor.Frame.Core.Common;
 using NormeLor.Frame.Core.Redis;
-using NormeLor.Frame.Core.Services.Dtos;
-using NormeLor.Frame.Core.Extensions;
 
 namespace NormeLor.Service.Plugin.Caches
 {

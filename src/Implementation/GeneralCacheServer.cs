@@ -1,7 +1,6 @@
 using System.Threading.Tasks;
 using NormeLor.Frame.Core.Common.MemoryCache;
 using NormeLor.Frame.Core.Services;
-using NormeLor.Frame.Core.Services.Dtos;
 namespace NormeLor.Service.Plugin.Caches.Implementation
 {
     /// <summary>
@@ -36,10 +35,9 @@ namespace NormeLor.Service.Plugin.Caches.Implementation
         /// <returns></returns>
         public async Task<T> GetAsync<T>(string Key, T def)
         {
-            // The def argument is never used here: a miss returns whatever
-            // MemoryCacheStaticService.Get gives, not def. Task.FromResult wraps the synchronous
+            // A miss returns def. Task.FromResult wraps the synchronous
             // call so it fits the async interface.
-            return await Task.FromResult(MemoryCacheStaticService.Get<T>(Key));
+            return await Task.FromResult(MemoryCacheStaticService.Get<object>(Key) is T value ? value : def);
         }
         /// <summary>
         /// 设置缓存
