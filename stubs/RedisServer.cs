@@ -28,6 +28,8 @@ namespace NormeLor.Frame.Core.Redis
             return typeof(T) == typeof(string) ? (T)(object)value.ToString() : JsonSerializer.Deserialize<T>(value.ToString())!;
         }
 
+        private static IList<T> FromValues<T>(RedisValue[] values, T defVal) => values.Select(value => FromValue(value, defVal)).ToList();
+
         private static async Task RecordAsync(string key, bool isRemoveAll)
         {
             if (isRemoveAll)
@@ -118,8 +120,7 @@ namespace NormeLor.Frame.Core.Redis
             await RecordAsync(key, isRemoveAll);
         }
 
-        public static async Task<IList<T>> SetGetAsync<T>(string key, T defVal) =>
-            (await Db.SetMembersAsync(key)).Select(member => FromValue(member, defVal)).ToList();
+        public static async Task<IList<T>> SetGetAsync<T>(string key, T defVal) => FromValues(await Db.SetMembersAsync(key), defVal);
 
         public static Task<bool> SetDeleteAsync(string key, string value) => Db.SetRemoveAsync(key, value);
         #endregion
@@ -138,7 +139,7 @@ namespace NormeLor.Frame.Core.Redis
         }
 
         public static async Task<IList<T>> ListGetAsync<T>(string key, T defVal, long start = 0, long stop = -1) =>
-            (await Db.ListRangeAsync(key, start, stop)).Select(element => FromValue(element, defVal)).ToList();
+            FromValues(await Db.ListRangeAsync(key, start, stop), defVal);
 
         /// <summary>
         /// Returns the range start..stop and removes exactly those elements: each is overwritten with a
@@ -152,7 +153,7 @@ namespace NormeLor.Frame.Core.Redis
             for (var index = first; index < first + range.Length; index++)
                 await Db.ListSetByIndexAsync(key, index, marker);
             await Db.ListRemoveAsync(key, marker);
-            return range.Select(element => FromValue(element, defVal)).ToList();
+            return FromValues(range, defVal);
         }
 
         public static async Task<T> ListGetLeftAsync<T>(string key, T defVal) => FromValue(await Db.ListLeftPopAsync(key), defVal);
