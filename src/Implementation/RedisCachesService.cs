@@ -220,9 +220,8 @@ namespace NormeLor.Service.Plugin.Caches.Implementation
         /// <returns></returns>
         public async Task HashDeleteAsync(string key, string name)
         {
-            // This calls the per-day delete helper RedisServer.HashDayDeleteAsync with the "Hash_"
-            // prefix, unlike the other plain hash methods, which use the non-day helpers.
-            await RedisServer.HashDayDeleteAsync(HashKey + key, name);
+            // Removes the field from the plain "Hash_" hash, like the other plain hash methods.
+            await RedisServer.HashDeleteAsync(HashKey + key, name);
         }
         /// <summary>
         /// 哈系根据键值指定前缀删除值
